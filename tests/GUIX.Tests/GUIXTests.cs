@@ -223,7 +223,7 @@ public class GUIXTests : IDisposable
     }
 
     [Fact]
-    public void CanvasDrawsItsElementsAndStylesFollowItsSkin()
+    public void CanvasesAndWindowsDrawTheirElementsAndStylesFollowTheSkin()
     {
         Canvas canvas = new Canvas();
         new SelectBox(canvas);
@@ -236,6 +236,13 @@ public class GUIXTests : IDisposable
         group.AddElement(button);
         canvas.Draw();
         Assert.Equal(2, TrialNotices(Drawn()));
+
+        Window window = new Window();
+        new RepeatButton(window);
+        window.Draw();
+        string[] lines = Drawn();
+        Assert.Equal("GUI.Window (0, 0, 0, 0) \"\"", lines[0]);
+        Assert.Equal(1, TrialNotices(lines));
 
         RepeatButton styled = new RepeatButton(canvas);
         styled.EditorDraw();
