@@ -46,12 +46,12 @@ namespace GUIX
         // Constructors
         public SelectBox()
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
         }
 
         public SelectBox(Canvas parentCanvas)
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
             ParentCanvas = parentCanvas;
         }
 
@@ -71,7 +71,7 @@ namespace GUIX
             IgnoreKeyboard = original.IgnoreKeyboard;
             AllowHorizontalScroll = original.AllowHorizontalScroll;
 
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
         }
 
 
@@ -464,7 +464,7 @@ namespace GUIX
 
         public override void EditorDraw()
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
             // Editor preview always selects the first row; with an empty list nothing is drawn,
             // since the item block is skipped.
             _value = 0;

@@ -26,7 +26,7 @@ namespace GUIX
         // Constructors
         public ScrollGroup()
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
 
             _elementList = new ArrayList();
             // View height starts at a fixed 800 and width at the screen rect's width as read here;
@@ -36,7 +36,7 @@ namespace GUIX
 
         public ScrollGroup(Canvas parentCanvas)
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
             ParentCanvas = parentCanvas;
 
             _elementList = new ArrayList();
@@ -76,8 +76,8 @@ namespace GUIX
             set { _verticalStyle = value; }
         }
         /// <summary>
-        /// The empty setter makes HandleClick read-only, so the constructors' assignments and any
-        /// caller's writes are ignored.
+        /// The empty setter makes HandleClick read-only, so any caller's writes are ignored; the
+        /// constructors write base.HandleClick directly.
         /// </summary>
         public override bool HandleClick { get { return base.HandleClick; } set {} }
 

@@ -22,13 +22,13 @@ namespace GUIX
         // Constructors
         public SelectionGrid()
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
             _contents = new GUIContent[0];
         }
 
         public SelectionGrid(Canvas parentCanvas)
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
             ParentCanvas = parentCanvas;
 
             _contents = new GUIContent[0];
@@ -43,7 +43,7 @@ namespace GUIX
             Contents = new GUIContent[original.Contents.Length];
             original._contents.CopyTo(Contents, 0);
 
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
         }
 
 
@@ -119,7 +119,7 @@ namespace GUIX
 
         public override void EditorDraw()
         {
-            HandleClick = false; // PARENT
+            base.HandleClick = false; // PARENT
             VerifyStylesAreAssigned();
 
             DrawPreproccess(false, false);
