@@ -20,7 +20,7 @@ namespace GUIX
         private bool _skipChildInputHandling = false;
 
         //Other
-        private Vector2 temp = Vector2.zero;
+        private Vector2 _previousScrollPosition = Vector2.zero;
         private ArrayList _elementList = null;
 
         // Constructors
@@ -116,7 +116,7 @@ namespace GUIX
 
                 // The old scroll position is saved so that a change made by the scroll view this
                 // frame can be detected afterwards.
-                temp = _scrollPosition;
+                _previousScrollPosition = _scrollPosition;
                 _scrollPosition = GUI.BeginScrollView(ScreenRect, _scrollPosition, _viewRect, _horizontalStyle, _verticalStyle);
 
                 if (_elementList != null)
@@ -137,7 +137,7 @@ namespace GUIX
 
                 GUI.EndScrollView();
 
-                if (temp != _scrollPosition)
+                if (_previousScrollPosition != _scrollPosition)
                 {
                     // Scroll changes are reported through ClickEvent with an empty EventData.
                     if (ClickEvent != null) ClickEvent(this, new EventData());

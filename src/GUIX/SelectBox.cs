@@ -33,7 +33,7 @@ namespace GUIX
         /// Last value reported to listeners; it is compared with _value after input to raise
         /// ClickEvent once per change.
         /// </summary>
-        private int temp = -1;
+        private int _reportedValue = -1;
         /// <summary>
         /// Set by arrow-key moves and cleared on mouse down, so only keyboard moves scroll the view
         /// to keep the selection shown.
@@ -344,10 +344,10 @@ namespace GUIX
                     
 
                     // Output
-                    if (temp != _value && _value > -1)
+                    if (_reportedValue != _value && _value > -1)
                     {
                         if (ClickEvent != null) { ClickEvent(this, new EventData(_value, ((SelectBoxItem)_items[_value]).Text)); }
-                        temp = _value;
+                        _reportedValue = _value;
                     }
                 }
 
@@ -546,8 +546,9 @@ namespace GUIX
         public void ClearSelection()
         {
             _value = -1;
-            // Resetting temp as well means picking the same index again still raises ClickEvent.
-            temp = -1;
+            // Resetting _reportedValue as well means picking the same index again still raises
+            // ClickEvent.
+            _reportedValue = -1;
         }
 
 

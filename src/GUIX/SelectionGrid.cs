@@ -16,7 +16,7 @@ namespace GUIX
 
 
         //Other
-        private int temp;
+        private int _previousValue;
 
 
         // Constructors
@@ -97,11 +97,11 @@ namespace GUIX
 
                 DrawPreproccess();
 
-                temp = _value;
+                _previousValue = _value;
                 // Unity lays the grid out with XCount columns, and rows follow from the contents
                 // length; an empty contents array shows no buttons.
                 _value = GUI.SelectionGrid(ScreenRect, _value, _contents, _xCount, Style);
-                if (temp != _value)
+                if (_previousValue != _value)
                 {
                     // The event carries an empty EventData, so listeners must read Value for the
                     // new index.
